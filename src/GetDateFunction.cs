@@ -1,0 +1,186 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using System.Text;
+using System.IO;
+
+/// <summary>
+/// Processes PostTags one at a time, advancing one step of a state machine per frame; results are
+/// appended to ReturnTags for callers to match by IdPost.
+/// </summary>
+public class GetDateFunction : MonoBehaviour {
+    public string URL;
+    public List < GetDatePost > PostTags;
+    public List < GetDateReturn > ReturnTags;
+    public string Tag;
+    public string Piorytet;
+    public string IdPost;
+    public string Username;
+    public string KeyApp;
+    private string tagPost = "";
+    private string piorytetPost = "";
+    private string idPost = "";
+    private string GameVersion;
+    private bool Post;
+    private int process;
+    private string returnPost;
+    private string returnValue;
+    private string returnTag;
+    private string returnId;
+    private int lineId;
+
+    void Start () {
+        GameVersion = PlayerPrefs.GetString("VersionGame");
+    }
+	
+	void Update () {
+        // Only the head of the queue is taken, and only when no request is in flight, so requests
+        // never overlap.
+        if(PostTags.Count > 0 && Post == false){
+            Tag = PostTags[0].Tag;
+            Piorytet = PostTags[0].Piorytet + "";
+            IdPost = PostTags[0].IdPost + "";
+            process = 0;
+            Post = true;
+        }
+        if(Post == true){
+            FinctionProcess(Tag, Piorytet, IdPost);
+        }
+    }
+    private void FinctionProcess(string tag, string piorytet, string idpost)
+    {
+        if (process == 0)
+        {
+            KeyApp = PlayerPrefs.GetString("KeyApp");
+            tagPost = tag;
+            piorytetPost = piorytet;
+            idPost = idpost;
+            StartCoroutine(PostGet(tagPost, piorytetPost, idPost));
+            process = 1;
+        }
+        else if (process == 1) {
+            // returnPost starts as null and is reset to "" afterwards, so on later requests this
+            // check passes before the reply arrives; the state then advances on an empty string.
+            if(returnPost != null) {
+                process = 2;
+            }
+        }
+        else if (process == 2) {
+            byte[] byteArray = Encoding.UTF8.GetBytes(returnPost);
+            MemoryStream stream = new MemoryStream(byteArray);
+            StreamReader reader = new StreamReader(stream);
+            string line;
+            // The response format is id line, tag line, then the value on every remaining line,
+            // rejoined with "\n".
+            while ((line = reader.ReadLine()) != null) {
+                if(lineId == 0){
+                    returnId = line;
+                }else if(lineId == 1){
+                    returnTag = line;
+                }else if(lineId == 2){
+                    returnValue = returnValue + line;
+                }else if(lineId > 2){
+                    returnValue = returnValue + "\n" + line;
+                }
+                lineId ++;
+                // The step ends when the lines read equal the newline count, so a reply ending
+                // without a trailing newline never reaches step 3 on its last line; e.g. "7\nA\nx"
+                // has 2 newlines and moves on after reading "A".
+                if(System.Convert.ToInt32(LinesCount4(returnPost)) == lineId){
+                    process = 3;
+                }
+            }
+            reader.Close();
+
+        }
+        else if(process == 3) {
+            GetDateReturn ADD = new GetDateReturn();
+            ADD.IdPost = returnId;
+            ADD.Tag = returnTag;
+            ADD.Return = returnValue;
+
+            ReturnTags.Add(ADD);
+            process = 4;
+        }
+        else if(process == 4){
+            // Removes every queue entry whose IdPost matches the reply; if none matches, the
+            // machine stays at step 4 and the queue stalls.
+            for (int i = 0; i < PostTags.Count; i++)
+            {
+                if (returnId == PostTags[i].IdPost)
+                {
+                    PostTags.RemoveAt(i);
+                    process = 5;
+                }
+            }
+        }else if(process == 5){
+            tagPost = "";
+            piorytetPost = "";
+            idPost = "";
+            // Reset to "" rather than null, which affects the step 1 check on the next request.
+            returnPost = "";
+            returnValue = "";
+            returnTag = "";
+            returnId = "";
+            // lineId must return to 0, otherwise the next reply's id and tag lines are misread.
+            lineId = 0;
+            Post = false;
+        }
+    }
+    IEnumerator PostGet (string tag, string piorytet, string idPost) {
+        WWWForm Data = new WWWForm(); 
+
+        Data.AddField("version", GameVersion);
+        Data.AddField("username", Username);
+        Data.AddField("IdPost", idPost);
+        Data.AddField("tag", tag);
+        Data.AddField("KeyApp", KeyApp);
+        Data.AddField("Piorytet", piorytet);
+
+        WWW OpenUrl = new WWW(URL, Data);
+        yield return OpenUrl;
+        if (OpenUrl.error == null) {
+            returnPost = OpenUrl.text;
+        }else{
+            // On failure a reply is built in the same id/tag/value shape so the parser and queue
+            // removal still work.
+            returnPost = idPost + "\n" + tag + "\nThere was an unexpected problem with the server!";
+        }
+	}
+    /// <summary>
+    /// Counts '\n' characters, not lines: "a\nb" gives 1.
+    /// </summary>
+    private static long LinesCount4(string s)
+    {
+        long count = 0;
+        int index = -1;
+        while ((index = s.IndexOf('\n', index + 1)) != -1)
+        {
+            count++;
+        }
+        return count;
+    }
+}
+[System.Serializable]
+public class GetDateReturn
+{
+    public string Tag;
+    public string Return;
+    public string IdPost;
+}
+[System.Serializable]
+public class GetDatePost
+{
+    public string Tag;
+    public string IdPost;
+    public int Piorytet;
+}
+[System.Serializable]
+public class GetDate
+{
+    public string Tag;
+    public string Return;
+    public int Piorytet;
+}
