@@ -53,7 +53,7 @@ public class GetDateFunction : MonoBehaviour {
     {
         if (process == 0)
         {
-            KeyApp = PlayerPrefs.GetString("KeyApp");
+            KeyApp = PlayerPrefs.GetString("KeyAppTTJ");
             tagPost = tag;
             piorytetPost = piorytet;
             idPost = idpost;

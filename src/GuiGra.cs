@@ -7,4 +7,12 @@ using UnityEngine;
 public class GuiGra : MonoBehaviour
 {
     public bool Nagraj;
+    public BugRaport bugRaport;
+    public OknoKomunikatu oknoKomunikatu;
+
+    private void OnGUI()
+    {
+        bugRaport.SGUI();
+        oknoKomunikatu.SGUI();
+    }
 }

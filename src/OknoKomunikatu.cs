@@ -361,6 +361,7 @@ public class OknoKomunikatu : MonoBehaviour
 		///////////////////////////////////////////////
 		
 		TimeNewAds -= 1f * Time.deltaTime;
+		TimeNewGame -= 1f * Time.deltaTime;
 		
 		// Stop is true whenever the window is anywhere on screen. While it is true, neither an ad
 		// nor the new-game prompt may start.

@@ -54,7 +54,7 @@ public class SetDateFunction : MonoBehaviour {
     {
         if (process == 0)
         {
-            KeyApp = PlayerPrefs.GetString("KeyApp");
+            KeyApp = PlayerPrefs.GetString("KeyAppTTJ");
             tagPost = tag;
             valuePost = value;
             piorytetPost = piorytet;

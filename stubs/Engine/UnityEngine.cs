@@ -54,6 +54,11 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>() where T : class
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         public T AddComponent<T>() where T : Component, new()
         {
             T component = new T();
@@ -200,10 +205,11 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             frame++;
             foreach (MonoBehaviour behaviour in Running())
-            {
-                behaviour.started = true;
-                Call(behaviour, "Start");
-            }
+                if (!behaviour.started)
+                {
+                    behaviour.started = true;
+                    Call(behaviour, "Start");
+                }
             foreach (MonoBehaviour behaviour in Running())
                 if (behaviour.started)
                     Call(behaviour, "Update");
