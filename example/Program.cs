@@ -38,7 +38,7 @@ while (Application.loadedLevel == level && (line = Console.ReadLine()) != null)
                 for (int end = frames + (int)(Number(words[1]) / frameTime); frames < end && Application.loadedLevel == level;)
                 {
                     Frame();
-                    if (frames % 30 == 0)
+                    if (frames % 30 == 0 && Application.loadedLevel == level)
                         Show();
                 }
                 break;
