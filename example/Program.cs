@@ -12,12 +12,12 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
-int level = args.Length > 0 ? int.Parse(args[0]) : 2;
 string server = args.Length > 1 ? args[1] : "http://127.0.0.1:5080";
-if (level == 4)
+if (args.Length > 0 && args[0] == "4")
     Scenes.Level4(server);
 else
     Scenes.Level2(server);
+int level = Application.loadedLevel;
 const float frameTime = 1f / 30f;
 int frames = 0;
 Dictionary<string, string> shown = new Dictionary<string, string>();
@@ -35,7 +35,7 @@ while (Application.loadedLevel == level && (line = Console.ReadLine()) != null)
         switch (words[0])
         {
             case "wait":
-                for (int end = frames + (int)(Number(words[1]) / frameTime); frames < end && Application.loadedLevel == level;)
+                for (int end = frames + (int)Math.Round(Number(words[1]) / frameTime); frames < end && Application.loadedLevel == level;)
                 {
                     Frame();
                     if (frames % 30 == 0 && Application.loadedLevel == level)

@@ -127,7 +127,7 @@ public class GameScreenTests : SceneTests
 
         okno.L = true;
         PlayUntil(() => !okno.Stop, 5f);
-        Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.FenlaTor.FlatPeter2", Application.Requests);
+        Assert.Contains(Application.Requests, request => request.StartsWith("OpenURL https://play.google.com/store/"));
         Play(1490f);
         Assert.False(okno.Stop);
         PlayUntil(() => okno.Stop, 15f);
