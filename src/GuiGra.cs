@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's GUI: draws the panels of the game screen in each OnGUI pass. Nagraj asks for a
+/// The game's GUI: draws the panels of the game screen in each OnGUI pass, and while the message
+/// window is on screen hands a tap on its left or right button to its L or P. Nagraj asks for a
 /// recording.
 /// </summary>
 public class GuiGra : MonoBehaviour
@@ -14,5 +15,14 @@ public class GuiGra : MonoBehaviour
     {
         bugRaport.SGUI();
         oknoKomunikatu.SGUI();
+        if (oknoKomunikatu.Stop)
+        {
+            GUI.BeginGroup(oknoKomunikatu.GUI_R[5]);
+            if (GUI.Button(oknoKomunikatu.GUI_R[3], string.Empty, GUIStyle.none))
+                oknoKomunikatu.L = true;
+            if (GUI.Button(oknoKomunikatu.GUI_R[4], string.Empty, GUIStyle.none))
+                oknoKomunikatu.P = true;
+            GUI.EndGroup();
+        }
     }
 }

@@ -114,7 +114,7 @@ public class GameScreenTests : SceneTests
     [Theory]
     [InlineData(0, "Pobierz nową grę", "Pobierz", "Później")]
     [InlineData(1, "Download the new game", "Download", "Later")]
-    public void TheNewGamePromptComesAfterTenMinutesAndEachAnswerPutsTheNextFarAway(int language, string title, string download, string later)
+    public void TheNewGamePromptComesAfterTenMinutesAndEachTappedAnswerPutsTheNextFarAway(int language, string title, string download, string later)
     {
         Scenes.Level4(Url);
         PlayerPrefs.SetInt("LanguagesFile_##TT", language);
@@ -125,16 +125,19 @@ public class GameScreenTests : SceneTests
         Assert.StartsWith(title, okno.Tytul);
         Assert.Equal((download, later), (okno.Lewy, okno.Prawy));
 
-        okno.L = true;
+        Engine.Tap(400f, 570f);
         PlayUntil(() => !okno.Stop, 5f);
-        Assert.Contains(Application.Requests, request => request.StartsWith("OpenURL https://play.google.com/store/"));
+        Assert.Single(Application.Requests, request => request.StartsWith("OpenURL https://play.google.com/store/"));
+        Engine.Tap(400f, 570f);
         Play(1490f);
         Assert.False(okno.Stop);
+        Assert.Single(Application.Requests, request => request.StartsWith("OpenURL"));
         PlayUntil(() => okno.Stop, 15f);
 
-        okno.P = true;
+        Engine.Tap(850f, 570f);
         PlayUntil(() => !okno.Stop, 5f);
         Assert.Equal(1500f, okno.TimeNewGame, 0);
+        Assert.Single(Application.Requests, request => request.StartsWith("OpenURL"));
     }
 
     [Fact]

@@ -556,6 +556,8 @@ namespace UnityEngine
         public int fontSize;
         public Vector2 contentOffset;
         public GUIStyleState normal = new GUIStyleState();
+
+        public static GUIStyle none => new GUIStyle();
     }
 
     [Serializable]
