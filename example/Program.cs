@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -73,9 +74,12 @@ if (Application.loadedLevel != level)
     Console.WriteLine("level " + Application.loadedLevel + " loaded; the example stops");
 
 // The first frame comes with the first command that lets time pass, so prefs set before it count at Start.
+// Each frame lets a millisecond of real time pass, so that work off the main thread (the connection
+// checks) ends within a few frames, as it does in the engine's frames of real time.
 void Frame()
 {
     Engine.Frame(frameTime);
+    Thread.Sleep(1);
     frames++;
     if (frames == 1 && level == 4)
         Notifications();

@@ -170,7 +170,11 @@ public class BugRaport : MonoBehaviour
         if (GUI.Button(GUI_R[2], string.Empty))
         {
             if (!On)
+            {
                 On = true;
+                TimeOn = 1f;
+                TimeNext = 180f;
+            }
             else
                 LINK();
         }

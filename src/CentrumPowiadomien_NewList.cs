@@ -228,7 +228,7 @@ public class CP_NewList : MonoBehaviour
 
         file.Close();
         // Reports a start marker still open when the file ends.
-        if (start && !end && id > idEnd)
+        if (start && !end && id >= idEnd)
         {
             Debug.LogError("List [" + id + "] nie został zamknięty w pliku zródłowym \"" + FileName.name +
                            "\"\nWprowadź linijkę: \"#List_" + id + "_End\" do pluku zródłowego.");
@@ -306,9 +306,9 @@ public class CP_NewList : MonoBehaviour
 
         UnityEngine.UI.Image Avatar_GO_Image_;
         Avatar_GO_Image_ = Avatar_GO.GetComponent<UnityEngine.UI.Image>();
-        // Avatar must not be null here, or reading its width throws; templates marked 'X' have
-        // none.
-        Avatar_GO_Image_.sprite = Sprite.Create(_listy.Avatar,
+        // Templates marked 'X', or whose avatar matched no texture, have none: the row shows no
+        // picture.
+        Avatar_GO_Image_.sprite = _listy.Avatar == null ? null : Sprite.Create(_listy.Avatar,
             new Rect(0, 0, _listy.Avatar.width, _listy.Avatar.height), new Vector2(0, 0));
 
         UnityEngine.UI.Image _GO_Image_;

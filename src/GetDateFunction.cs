@@ -61,8 +61,7 @@ public class GetDateFunction : MonoBehaviour {
             process = 1;
         }
         else if (process == 1) {
-            // returnPost starts as null and is reset to "" afterwards, so on later requests this
-            // check passes before the reply arrives; the state then advances on an empty string.
+            // returnPost is null until the reply arrives, and is reset to null after each request.
             if(returnPost != null) {
                 process = 2;
             }
@@ -85,14 +84,13 @@ public class GetDateFunction : MonoBehaviour {
                     returnValue = returnValue + "\n" + line;
                 }
                 lineId ++;
-                // The step ends when the lines read equal the newline count, so a reply ending
-                // without a trailing newline never reaches step 3 on its last line; e.g. "7\nA\nx"
-                // has 2 newlines and moves on after reading "A".
                 if(System.Convert.ToInt32(LinesCount4(returnPost)) == lineId){
                     process = 3;
                 }
             }
             reader.Close();
+            // The whole reply is read in this one step, so it ends here whatever its newline count.
+            process = 3;
 
         }
         else if(process == 3) {
@@ -105,11 +103,10 @@ public class GetDateFunction : MonoBehaviour {
             process = 4;
         }
         else if(process == 4){
-            // Removes every queue entry whose IdPost matches the reply; if none matches, the
-            // machine stays at step 4 and the queue stalls.
+            // Removes every queue entry whose IdPost matches the one sent, whatever the reply's id.
             for (int i = 0; i < PostTags.Count; i++)
             {
-                if (returnId == PostTags[i].IdPost)
+                if (idPost == PostTags[i].IdPost)
                 {
                     PostTags.RemoveAt(i);
                     process = 5;
@@ -119,8 +116,8 @@ public class GetDateFunction : MonoBehaviour {
             tagPost = "";
             piorytetPost = "";
             idPost = "";
-            // Reset to "" rather than null, which affects the step 1 check on the next request.
-            returnPost = "";
+            // Reset to null, so the step 1 check on the next request waits for its reply.
+            returnPost = null;
             returnValue = "";
             returnTag = "";
             returnId = "";

@@ -33,7 +33,7 @@ public class GeyData : MonoBehaviour {
         else if (process == 1)
         {
             // Date starts null as a public default unless serialized, and only an empty string
-            // blocks here; an error sets "" so the machine stays at step 1 until reset.
+            // blocks here; an error sets "" and moves the machine on to the 5-second wait itself.
             if (Date != "")
             {
                 time = 5;
@@ -59,6 +59,8 @@ public class GeyData : MonoBehaviour {
             Date = OpenUrl.text;
         }else{
             Date = "";
+            time = 5;
+            process = 2;
         }
 	}
 }

@@ -1,4 +1,5 @@
 using System.Net;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -24,6 +25,8 @@ public class InternetChec : MonoBehaviour
 
 	public float time;
 
+	private Task<bool> check;
+
 	private void Start()
 	{
 		if (PlayerPrefs.GetInt("StarsAds") >= 5)
@@ -46,8 +49,15 @@ public class InternetChec : MonoBehaviour
 		this.time -= 1f * Time.deltaTime;
 		if (this.time <= 0f)
 		{
-			this.Net = InternetChec.CheckForInternetConnection();
+			// The check runs off the main thread, so a slow network holds up no frame; its result
+			// is taken in the first frame after it ends.
+			this.check = Task.Run(() => InternetChec.CheckForInternetConnection());
 			this.time = 5f;
+		}
+		if (this.check != null && this.check.IsCompleted)
+		{
+			this.Net = this.check.Result;
+			this.check = null;
 			this.stop = true;
 		}
 		// stop stays false until a check has run, so the default false Net cannot raise the block
@@ -76,7 +86,7 @@ public class InternetChec : MonoBehaviour
 
 	/// <summary>
 	/// Any exception counts as offline. Opening the stream is enough, since nothing is read. The
-	/// call is synchronous.
+	/// call is synchronous, so Update runs it off the main thread.
 	/// </summary>
 	public static bool CheckForInternetConnection()
 	{

@@ -1,4 +1,5 @@
 using System.Net;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,6 +21,8 @@ public class InternetGamePlay : MonoBehaviour
 
 	public float time;
 
+	private Task<bool> check;
+
 	private void Start()
 	{
 		this.time = 60f;
@@ -35,8 +38,15 @@ public class InternetGamePlay : MonoBehaviour
 		this.time -= 1f * Time.deltaTime;
 		if (this.time <= 0f)
 		{
-			this.Net = InternetGamePlay.CheckForInternetConnection();
+			// The check runs off the main thread, so a slow network holds up no frame; its result
+			// is taken in the first frame after it ends.
+			this.check = Task.Run(() => InternetGamePlay.CheckForInternetConnection());
 			this.time = 60f;
+		}
+		if (this.check != null && this.check.IsCompleted)
+		{
+			this.Net = this.check.Result;
+			this.check = null;
 			this.stop = true;
 		}
 		if (this.stop)

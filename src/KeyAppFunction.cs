@@ -24,8 +24,12 @@ public class KeyAppFunction : MonoBehaviour {
         if(StartFuction == true && StopFuction == false){
             FinctionProcess(KeyApp);
         }else{
-            // Any stop resets to step 0, so raising StartFuction again sends a fresh request.
+            // Any stop resets to step 0, and clearing StartFuction clears the stop too, so raising
+            // StartFuction again sends a fresh request.
             process = 0;
+            if(StartFuction == false){
+                StopFuction = false;
+            }
         }
 	}
     private void FinctionProcess(string KeyApp)

@@ -135,7 +135,8 @@ public class MySql : MonoBehaviour{
             }
             else if(etap_last == 6){
                 PlayerPrefs.SetInt("LastActive", DateTime.Now.DayOfYear * DateTime.Now.Year);
-                etap_last = 7;
+                // Back to the start, so a new day is reported in the same session.
+                etap_last = 0;
             }
         }
     }
@@ -204,9 +205,8 @@ public class MySql : MonoBehaviour{
                     if(KeyApp != "")
                     {
                         GenerateKeyApp = false;
-                        PlayerPrefs.SetString("KeyAppTTJ", KeyApp);
-                        // Only a newly generated key goes on to registration; a stored key skips
-                        // straight to login.
+                        // Only a newly generated key goes on to registration, and is stored once it
+                        // is registered; a stored key skips straight to login.
                         etap_StartTools = 4;
                     }
                 }
@@ -225,7 +225,7 @@ public class MySql : MonoBehaviour{
             RegisterF();
             if(Register == true)
             {
-                etap_StartTools = 10;
+                etap_StartTools = 2;
             }
         }else if(etap_StartTools == 10)
         {
@@ -240,7 +240,7 @@ public class MySql : MonoBehaviour{
             // step repeats until it is.
             if (registerFunction.StartFuction == false)
             {
-                registerFunction.Username = PlayerPrefs.GetString("KeyAppTTJ");
+                registerFunction.Username = KeyApp;
                 registerFunction.Password = "";
                 registerFunction.ConfirmPassword = "";
                 registerFunction.StartFuction = false;
@@ -262,8 +262,8 @@ public class MySql : MonoBehaviour{
         }
         else if (etap_RegisterNow == 2)
         {
-            // Only the success reply moves on; every other reply leaves the step at 2 with nothing
-            // changed.
+            // Only the success reply moves on; a failed registration or a server problem sends it
+            // again, and every other reply leaves the step at 2 with nothing changed.
             if (registerFunction.ReturnFuction == "error(version)"){
 
             }else if (registerFunction.ReturnFuction == "this passwords are not the same.") {
@@ -282,7 +282,8 @@ public class MySql : MonoBehaviour{
 
             }
             else if (registerFunction.ReturnFuction == "Nie udało się zarejestrować.") {
-
+                registerFunction.StartFuction = false;
+                etap_RegisterNow = 0;
             }
             else if (registerFunction.ReturnFuction == "Rejestracja przebiegła pomyślnie.")
             {
@@ -290,7 +291,8 @@ public class MySql : MonoBehaviour{
             }
             else if(registerFunction.ReturnFuction == "There was an unexpected problem with the server!")
             {
-
+                registerFunction.StartFuction = false;
+                etap_RegisterNow = 0;
             }
         }
         else if (etap_RegisterNow == 3) {
@@ -338,8 +340,8 @@ public class MySql : MonoBehaviour{
         }
         else if (etapGenerate == 2)
         {
-            // A key that already exists leads to generating a new one; the other replies stop the
-            // request but leave this step waiting.
+            // A key that already exists, or one that could not be created, leads to generating a
+            // new one.
             if (keyAppFunction.ReturnFuction == "the KeyApp does exist!")
             {
                 keyAppFunction.StartFuction = false;
@@ -356,11 +358,13 @@ public class MySql : MonoBehaviour{
             }else if (keyAppFunction.ReturnFuction == "Nie udało się utworzyć nowego KeyApp.") {
                 keyAppFunction.StartFuction = false;
                 keyAppFunction.StopFuction = false;
+                etapGenerate = 0;
             }
             else if (keyAppFunction.ReturnFuction == "There was an unexpected problem with the server!")
             {
                 keyAppFunction.StartFuction = false;
                 keyAppFunction.StopFuction = false;
+                etapGenerate = 0;
             }
         }
     }
@@ -416,8 +420,7 @@ public class MySql : MonoBehaviour{
     }
 
     public void HandlerOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) {
-        // A failed load still counts as a finished ad and moves to scene 3.
-        FinishAds();
+        // A failed load is no finished ad: no star, and the skip timer still leads to scene 3.
     }
 
     public void HandlerOnAdOpening(object sender, EventArgs args) {

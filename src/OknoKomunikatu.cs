@@ -183,15 +183,14 @@ public class OknoKomunikatu : MonoBehaviour
 
 	/// <summary>
 	/// This runs on close, on load failure and on leaving the app. Only in scene 4 is the next ad
-	/// pushed 300 seconds out, the watched-ad counter incremented and a fresh load allowed. In any
-	/// other scene RequestRewarded stays true, and no new load is requested.
+	/// pushed 300 seconds out and a fresh load allowed; the watched-ad counter goes up on the reward
+	/// alone. In any other scene RequestRewarded stays true, and no new load is requested.
 	/// </summary>
 	public void FinishAds()
 	{
 		if(Application.loadedLevel == 4)
 		{
 			TimeNewAds = 300f;
-			PlayerPrefs.SetInt("StarsAds", PlayerPrefs.GetInt("StarsAds") + 1);
 			
 			RequestRewarded = false;
 		}
@@ -221,6 +220,8 @@ public class OknoKomunikatu : MonoBehaviour
 	
 	public void HandlerOnAdRewarded(object sender, Reward args)
 	{
+		if(Application.loadedLevel == 4)
+			PlayerPrefs.SetInt("StarsAds", PlayerPrefs.GetInt("StarsAds") + 1);
 		MonoBehaviour.print("You just got " + args.Amount + " " + args.Type + "!");
 	}
 	

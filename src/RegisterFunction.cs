@@ -27,11 +27,15 @@ public class RegisterFunction : MonoBehaviour {
 	}
 	
 	void Update () {
-        // Clearing StartFuction or setting StopFuction resets to step 0, ready for a new request.
+        // Clearing StartFuction or setting StopFuction resets to step 0; clearing StartFuction
+        // clears the stop too, ready for a new request.
         if(StartFuction == true && StopFuction == false){
             FinctionProcess(Username, Password, ConfirmPassword);
         }else{
             process = 0;
+            if(StartFuction == false){
+                StopFuction = false;
+            }
         }
 	}
     private void FinctionProcess(string Username, string Password, string ConfirmPassword)

@@ -63,8 +63,7 @@ public class SetDateFunction : MonoBehaviour {
             process = 1;
         }
         else if (process == 1) {
-            // After the first request, returnPost is "" rather than null, so this check no longer
-            // waits for the reply.
+            // returnPost is null until the reply arrives, and is reset to null after each request.
             if(returnPost != null) {
                 process = 2;
             }
@@ -85,13 +84,13 @@ public class SetDateFunction : MonoBehaviour {
                     returnValue = returnValue + "\n" + line;
                 }
                 lineId ++;
-                // The newline count sets the end, so a reply without a trailing newline moves on
-                // before its last line is read.
                 if(System.Convert.ToInt32(LinesCount4(returnPost)) == lineId){
                     process = 3;
                 }
             }
             reader.Close();
+            // The whole reply is read in this one step, so it ends here whatever its newline count.
+            process = 3;
 
         }
         else if(process == 3) {
@@ -106,9 +105,8 @@ public class SetDateFunction : MonoBehaviour {
         else if(process == 4){
             for (int i = 0; i < PostTags.Count; i++)
             {
-                // If no queued entry matches the reply id, the state stays at 4 and the queue
-                // stops advancing.
-                if (returnId == PostTags[i].IdPost)
+                // Matched by the id sent, so a reply with another first line still ends the request.
+                if (idPost == PostTags[i].IdPost)
                 {
                     PostTags.RemoveAt(i);
                     process = 5;
@@ -118,8 +116,8 @@ public class SetDateFunction : MonoBehaviour {
             tagPost = "";
             piorytetPost = "";
             idPost = "";
-            // Reset to "", not null, which the step 1 check relies on.
-            returnPost = "";
+            // Reset to null, so the step 1 check on the next request waits for its reply.
+            returnPost = null;
             returnValue = "";
             returnTag = "";
             returnId = "";

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using UnityEngine;
 using Xunit;
 
@@ -80,14 +81,19 @@ public class GameScreenTests : SceneTests
         InternetGamePlay internet = Get<InternetGamePlay>();
         Play(59f);
         Assert.False(internet.AccessTransform.gameObject.active);
-        Play(2f);
-        Assert.True(internet.AccessTransform.gameObject.active);
+        PlayUntil(() => internet.AccessTransform.gameObject.active, 2f);
         Assert.False(internet.GUIOFF.gameObject.active || internet.alert.enabled);
 
         Online(true);
         internet.Restert();
-        Play(1f / 30f);
-        Assert.False(internet.AccessTransform.gameObject.active);
+        PlayUntil(() => !internet.AccessTransform.gameObject.active, 1f);
+        Assert.True(internet.GUIOFF.gameObject.active && internet.alert.enabled);
+
+        Stalled();
+        internet.Restert();
+        Stopwatch clock = Stopwatch.StartNew();
+        Play(2f);
+        Assert.True(clock.Elapsed.TotalSeconds < 5);
         Assert.True(internet.GUIOFF.gameObject.active && internet.alert.enabled);
 
         Scenes.Level4(Url);

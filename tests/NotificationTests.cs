@@ -59,6 +59,18 @@ public class NotificationTests : SceneTests
         Assert.Equal("Widz", first.transform.Find("Avatar").GetComponent<Image>().sprite.name);
     }
 
+    [Fact]
+    public void AMessageFromATemplateWithNoAvatarGetsARowWithNoPicture()
+    {
+        newList.LanguagesFile[0] = new TextAsset("#List_2_Start [Z]\n^ Widz.png\n_ #0;\n#List_2_End\n#List_4_Start [Bez]\n^ X\n_ #0;\n#List_4_End\n") { name = "Test" };
+        newList.StartManual();
+        newList.NewsPierwszeWideo(0, null, new List<ZmiennaListy> { new ZmiennaListy { Text = "Jeden" } });
+        newList.NewsPierwszeWideo(1, null, new List<ZmiennaListy> { new ZmiennaListy { Text = "Dwa" } });
+
+        Assert.Equal(new[] { "Jeden\n", "Dwa\n" }, newList.centrumPowiadomien.Wiadomosci.ConvertAll(message => message.text));
+        Assert.Null(newList.centrumPowiadomien.PoleList[1].transform.Find("Avatar").GetComponent<Image>().sprite);
+    }
+
     [Theory]
     [InlineData(true, "Nowe polubienie", "polubił Twój film i ma 120 subskrybentów")]
     [InlineData(false, "Nowa subskrypcja", "subskrybuje Twój kanał i ma 120 subskrybentów")]

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Microsoft.AspNetCore.Builder;
 using UnityEngine;
 using Xunit;
@@ -14,6 +16,7 @@ using Xunit;
 public abstract class SceneTests : IDisposable
 {
     protected readonly WebApplication server = GameServer.Start(0);
+    private TcpListener silent;
 
     protected SceneTests()
     {
@@ -27,17 +30,31 @@ public abstract class SceneTests : IDisposable
         WebRequest.DefaultWebProxy = new WebProxy(online ? Url : "http://127.0.0.1:1");
     }
 
+    /// <summary>The connection checks go through a proxy that takes each request and never answers.</summary>
+    protected void Stalled()
+    {
+        silent = new TcpListener(IPAddress.Loopback, 0);
+        silent.Start();
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port);
+    }
+
     protected static void Play(float seconds)
     {
         for (int frame = 0; frame < Math.Round(seconds * 30f); frame++)
             Engine.Frame(1f / 30f);
     }
 
-    /// <summary>Runs frames until done holds, for at most seconds of game time.</summary>
+    /// <summary>
+    /// Runs frames until done holds, for at most seconds of game time; each frame lets a millisecond
+    /// pass, for the connection checks that run off the main thread.
+    /// </summary>
     protected static void PlayUntil(Func<bool> done, float seconds = 30f)
     {
         for (int frame = 0; frame < seconds * 30f && !done(); frame++)
+        {
             Engine.Frame(1f / 30f);
+            Thread.Sleep(1);
+        }
         Assert.True(done());
     }
 
@@ -49,5 +66,6 @@ public abstract class SceneTests : IDisposable
     public void Dispose()
     {
         server.StopAsync().GetAwaiter().GetResult();
+        silent?.Stop();
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
 using System.Net.Http;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -35,8 +37,14 @@ public class StartScreenTests : SceneTests
     {
         Scenes.Level2(Url);
         InternetChec internetChec = Get<InternetChec>();
+        Stalled();
+        Stopwatch clock = Stopwatch.StartNew();
         Play(3f);
-        Assert.True(internetChec.AccessTransform.gameObject.active);
+        Assert.True(clock.Elapsed.TotalSeconds < 5);
+        Assert.False(internetChec.AccessTransform.gameObject.active);
+
+        Online(false);
+        PlayUntil(() => internetChec.AccessTransform.gameObject.active, 5f);
         float left = internetChec.GeyData.time2;
         Play(2f);
         Assert.Equal(left, internetChec.GeyData.time2);
@@ -87,6 +95,43 @@ public class StartScreenTests : SceneTests
     }
 
     [Fact]
+    public void AFailedKeyCreationOrRegistrationIsSentAgainAndTheKeyIsStoredOnlyOnceRegistered()
+    {
+        Scenes.Level2(Url);
+        MySql mySql = Get<MySql>();
+        mySql.keyAppFunction.URL = mySql.registerFunction.URL = "http://127.0.0.1:1";
+        PlayUntil(() => mySql.keyAppFunction.ReturnFuction == ServerProblem, 1f);
+        mySql.keyAppFunction.URL = Url + "/keyapp";
+        PlayUntil(() => mySql.registerFunction.ReturnFuction == ServerProblem, 1f);
+        Play(1f);
+        Assert.Equal("", PlayerPrefs.GetString("KeyAppTTJ"));
+        Assert.False(mySql.Login);
+
+        mySql.registerFunction.URL = Url + "/register";
+        PlayUntil(() => mySql.Login, 1f);
+        Assert.True(mySql.Register);
+        Assert.Equal(mySql.KeyApp, PlayerPrefs.GetString("KeyAppTTJ"));
+    }
+
+    [Fact]
+    public void TheKeyCheckAndTheRegistrationSendAgainWhenTheirStartIsRaisedAgain()
+    {
+        Scenes.Level2(Url);
+        PlayerPrefs.SetString("KeyAppTTJ", "abcd-efgh-ijkl-mnop");
+        KeyAppFunction keyApp = Get<KeyAppFunction>();
+        RegisterFunction register = Get<RegisterFunction>();
+        keyApp.KeyApp = register.Username = "qwer-tyui-opas-dfgh";
+        keyApp.StartFuction = register.StartFuction = true;
+        PlayUntil(() => keyApp.StopFuction && register.StopFuction, 1f);
+        Assert.Equal(("utworzono nowy KeyApp.", "Rejestracja przebiegła pomyślnie."), (keyApp.ReturnFuction, register.ReturnFuction));
+
+        keyApp.StartFuction = register.StartFuction = false;
+        Play(1f / 30f);
+        keyApp.StartFuction = register.StartFuction = true;
+        PlayUntil(() => keyApp.ReturnFuction == "the KeyApp does exist!" && register.ReturnFuction == "Gracz o takiej nazwie użytkownika już istnieje.", 1f);
+    }
+
+    [Fact]
     public void AStoredKeySkipsRegistration()
     {
         Scenes.Level2(Url);
@@ -105,7 +150,7 @@ public class StartScreenTests : SceneTests
         Scenes.Level2(Url);
         PlayerPrefs.SetString("AllActive1", "2026-12-01 10:00:00\n");
         MySql mySql = Get<MySql>();
-        PlayUntil(() => mySql.etap_last == 7, 3f);
+        PlayUntil(() => PlayerPrefs.GetInt("LastActive") != 0, 3f);
 
         Assert.Equal(DateTime.Now.DayOfYear * DateTime.Now.Year, PlayerPrefs.GetInt("LastActive"));
         Assert.Equal("OK", mySql.LoginKeyApp);
@@ -128,10 +173,26 @@ public class StartScreenTests : SceneTests
         PlayUntil(() => getDate.PostTags.Count == 0, 1f);
     }
 
+    [Fact]
+    public void AOneLineReplyWithAnotherIdStillEndsEachQueuedRequest()
+    {
+        Scenes.Level2(Url);
+        GetDateFunction getDate = Get<GetDateFunction>();
+        SetDateFunction setDate = Get<SetDateFunction>();
+        getDate.URL = setDate.URL = Url + "/other";
+        getDate.PostTags.Add(new GetDatePost { Tag = "Level", IdPost = "1" });
+        getDate.PostTags.Add(new GetDatePost { Tag = "Level", IdPost = "2" });
+        setDate.PostTags.Add(new SetDate { Tag = "Level", Value = "1", IdPost = "3" });
+        setDate.PostTags.Add(new SetDate { Tag = "Level", Value = "2", IdPost = "4" });
+        PlayUntil(() => getDate.ReturnTags.Count == 2 && setDate.ReturnTags.Count >= 2 && getDate.PostTags.Count == 0 && setDate.PostTags.Count == 0, 1f);
+
+        Assert.All(getDate.ReturnTags.Concat(setDate.ReturnTags), reply => Assert.Equal("ok", reply.IdPost));
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
-    public void TheRewardedAdComesUnderSixtySecondsAndItsEndGivesAStarAndLevel3(bool loadFails)
+    public void TheRewardedAdComesUnderSixtySecondsAndItsEndGivesAStarAndLevel3ButAFailedLoadNeither(bool loadFails)
     {
         Online(true);
         Scenes.Level2(Url);
@@ -141,8 +202,10 @@ public class StartScreenTests : SceneTests
         Assert.True(mySql.RequestRewarded);
         Assert.Equal(!loadFails, RewardBasedVideoAd.Instance.IsLoaded());
 
-        PlayUntil(() => Application.loadedLevel == 3, 11f);
-        Assert.Equal(1, PlayerPrefs.GetInt("StarsAds"));
+        Play(9.5f);
+        Assert.Equal(2, Application.loadedLevel);
+        PlayUntil(() => Application.loadedLevel == 3, 1f);
+        Assert.Equal(loadFails ? 0 : 1, PlayerPrefs.GetInt("StarsAds"));
     }
 
     [Fact]

@@ -15,6 +15,8 @@ namespace IxsaNia
         public static string ZamianaStrukturyLiczby(float zmien)
         {
             string wartoscertura;
+            // Rounded first, so the range is chosen by the same whole number whose digits are shown.
+            zmien = (float)System.Math.Round(zmien);
             if (zmien < 1000f)
             {
                 wartoscertura = string.Empty + zmien.ToString("f0");
