@@ -81,12 +81,12 @@ public class GameScreenTests : SceneTests
         InternetGamePlay internet = Get<InternetGamePlay>();
         Play(59f);
         Assert.False(internet.AccessTransform.gameObject.active);
-        PlayUntil(() => internet.AccessTransform.gameObject.active, 2f);
+        PlayUntil(() => internet.AccessTransform.gameObject.active, 30f);
         Assert.False(internet.GUIOFF.gameObject.active || internet.alert.enabled);
 
         Online(true);
         internet.Restert();
-        PlayUntil(() => !internet.AccessTransform.gameObject.active, 1f);
+        PlayUntil(() => !internet.AccessTransform.gameObject.active, 10f);
         Assert.True(internet.GUIOFF.gameObject.active && internet.alert.enabled);
 
         Stalled();

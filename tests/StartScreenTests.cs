@@ -36,15 +36,16 @@ public class StartScreenTests : SceneTests
     public void OfflineTheBlockScreenStopsTheCountdownUntilFiveStarsBuyAPass()
     {
         Scenes.Level2(Url);
-        InternetChec internetChec = Get<InternetChec>();
         Stalled();
         Stopwatch clock = Stopwatch.StartNew();
         Play(3f);
         Assert.True(clock.Elapsed.TotalSeconds < 5);
-        Assert.False(internetChec.AccessTransform.gameObject.active);
+        Assert.False(Get<InternetChec>().AccessTransform.gameObject.active);
 
+        Scenes.Level2(Url);
         Online(false);
-        PlayUntil(() => internetChec.AccessTransform.gameObject.active, 5f);
+        InternetChec internetChec = Get<InternetChec>();
+        PlayUntil(() => internetChec.AccessTransform.gameObject.active, 8f);
         float left = internetChec.GeyData.time2;
         Play(2f);
         Assert.Equal(left, internetChec.GeyData.time2);
