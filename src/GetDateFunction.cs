@@ -84,12 +84,9 @@ public class GetDateFunction : MonoBehaviour {
                     returnValue = returnValue + "\n" + line;
                 }
                 lineId ++;
-                if(System.Convert.ToInt32(LinesCount4(returnPost)) == lineId){
-                    process = 3;
-                }
             }
             reader.Close();
-            // The whole reply is read in this one step, so it ends here whatever its newline count.
+            // The whole reply is read in this one step, so the step ends here.
             process = 3;
 
         }
@@ -146,19 +143,6 @@ public class GetDateFunction : MonoBehaviour {
             returnPost = idPost + "\n" + tag + "\nThere was an unexpected problem with the server!";
         }
 	}
-    /// <summary>
-    /// Counts '\n' characters, not lines: "a\nb" gives 1.
-    /// </summary>
-    private static long LinesCount4(string s)
-    {
-        long count = 0;
-        int index = -1;
-        while ((index = s.IndexOf('\n', index + 1)) != -1)
-        {
-            count++;
-        }
-        return count;
-    }
 }
 [System.Serializable]
 public class GetDateReturn
