@@ -83,13 +83,13 @@ public class CP_NewList : MonoBehaviour
 
         byte[] byteArray = Encoding.UTF8.GetBytes(FileName.text);
         MemoryStream stream = new MemoryStream(byteArray);
-        file = new System.IO.StreamReader(stream);
+        file = new StreamReader(stream);
 
         while ((line = file.ReadLine()) != null)
         {
             if (line != string.Empty && line[0] != '/')
             {
-                if (line[0] + string.Empty == "#" && line[8] + string.Empty == "S")
+                if (line[0] == '#' && line[8] == 'S')
                 {
                     // Only a single digit is read, so ids range 0 to 9.
                     id = line[6] - '0';
@@ -101,34 +101,34 @@ public class CP_NewList : MonoBehaviour
                         if (line[i] != ']')
                         {
                             // Appends to the field, so it must be empty from the previous reset.
-                            name += string.Empty + line[i];
+                            name += line[i];
                         }
                     }
 
                     start = true;
                 }
 
-                if (line[0] + string.Empty == "*" && line[2] == 'T')
+                if (line[0] == '*' && line[2] == 'T')
                 {
                     wiadomosc = true;
                 }
 
-                if (line[0] + string.Empty == "&" && line[2] == 'T')
+                if (line[0] == '&' && line[2] == 'T')
                 {
                     like = true;
                 }
 
-                if (line[0] + string.Empty == "^")
+                if (line[0] == '^')
                 {
                     // Drops the leading marker and separator characters to leave the file name
                     // compared against texture names plus ".png".
-                    string Dz_ = line.TrimStart(new char[] {line[0], line[1]});
+                    string nazwaPliku = line.TrimStart(new char[] {line[0], line[1]});
                     // An 'X' in the third character means no avatar.
-                    if (line[2] + string.Empty != "X")
+                    if (line[2] != 'X')
                     {
                         for (int i = 0; i < loadGame.AvatarsWiadomosc.Count; i++)
                         {
-                            if (loadGame.AvatarsWiadomosc[i].name + ".png" == Dz_)
+                            if (loadGame.AvatarsWiadomosc[i].name + ".png" == nazwaPliku)
                             {
                                 avatar = loadGame.AvatarsWiadomosc[i];
                             }
@@ -140,30 +140,30 @@ public class CP_NewList : MonoBehaviour
                     }
                 }
 
-                if (line[0] + string.Empty == "$")
+                if (line[0] == '$')
                 {
                     // Text must end with ';', otherwise indexing runs past the line and throws.
                     for (int i = 2; line[i] != ';'; i++)
                     {
                         if (line[i] != ';')
                         {
-                            temat += string.Empty + line[i];
+                            temat += line[i];
                         }
                     }
                 }
 
-                if (line[0] + string.Empty == "%")
+                if (line[0] == '%')
                 {
                     for (int i = 2; line[i] != ';'; i++)
                     {
                         if (line[i] != ';')
                         {
-                            uzytkownik += string.Empty + line[i];
+                            uzytkownik += line[i];
                         }
                     }
                 }
 
-                if (line[0] + string.Empty == "_")
+                if (line[0] == '_')
                 {
                     // Each '_' line becomes one body line; blank entries are kept.
                     textList.Add(string.Empty);
@@ -171,12 +171,12 @@ public class CP_NewList : MonoBehaviour
                     {
                         if (line[i] != ';')
                         {
-                            textList[textList.Count - 1] += string.Empty + line[i];
+                            textList[textList.Count - 1] += line[i];
                         }
                     }
                 }
 
-                if (line[0] + string.Empty == "#" && line[8] + string.Empty == "E")
+                if (line[0] == '#' && line[8] == 'E')
                 {
                     idEnd = line[6] - '0';
                     // A template is stored only when the end marker id matches the open start id.
@@ -201,7 +201,6 @@ public class CP_NewList : MonoBehaviour
                             _BazaListowLanguages.List = 0;
                             _BazaListow.DataList = _BazaListowLanguages;
                             BazaListow.Add(_BazaListow);
-                            _BazaListow = null;
                             // Resets all accumulators so fields of one template do not leak into
                             // the next.
                             name = string.Empty;
@@ -272,7 +271,7 @@ public class CP_NewList : MonoBehaviour
                     lineText = BazaListow[IDBazaListow].DataList.text[i];
                     IdList = lineText[1] - '0';
                     // Appends to the text field, which is cleared only at the end of this method.
-                    text += string.Empty + zmienne[IdList].Text + "\n";
+                    text += zmienne[IdList].Text + "\n";
                 }
                 else
                 {
@@ -297,59 +296,45 @@ public class CP_NewList : MonoBehaviour
 
         centrumPowiadomien.Wiadomosci.Add(_listy);
 
-        GameObject _GO = GO;
-
-        Transform Avatar_GO = _GO.transform.Find("Avatar");
-        Transform TextCzynnosc_GO = _GO.transform.Find("TextCzynnosc");
-        Transform Text1_GO = _GO.transform.Find("Text1");
+        Transform Avatar_GO = GO.transform.Find("Avatar");
+        Transform TextCzynnosc_GO = GO.transform.Find("TextCzynnosc");
+        Transform Text1_GO = GO.transform.Find("Text1");
         Transform Text2_GO = Text1_GO.transform.Find("Text2");
 
-        UnityEngine.UI.Image Avatar_GO_Image_;
-        Avatar_GO_Image_ = Avatar_GO.GetComponent<UnityEngine.UI.Image>();
         // Templates marked 'X', or whose avatar matched no texture, have none: the row shows no
         // picture.
-        Avatar_GO_Image_.sprite = _listy.Avatar == null ? null : Sprite.Create(_listy.Avatar,
-            new Rect(0, 0, _listy.Avatar.width, _listy.Avatar.height), new Vector2(0, 0));
+        Avatar_GO.GetComponent<UnityEngine.UI.Image>().sprite = _listy.Avatar == null ? null :
+            Sprite.Create(_listy.Avatar, new Rect(0, 0, _listy.Avatar.width, _listy.Avatar.height), new Vector2(0, 0));
 
-        UnityEngine.UI.Image _GO_Image_;
-        _GO_Image_ = _GO.GetComponent<UnityEngine.UI.Image>();
-        _GO_Image_.color = new Color32(40, 90, 111, 255);
+        GO.GetComponent<UnityEngine.UI.Image>().color = new Color32(40, 90, 111, 255);
 
         // Type 3 uses its own action label.
         if (_listy.IdTypListu == 3)
         {
-            UnityEngine.UI.Text TextCzynnosc_GO_Text_;
-            TextCzynnosc_GO_Text_ = TextCzynnosc_GO.GetComponent<UnityEngine.UI.Text>();
-            TextCzynnosc_GO_Text_.text = loadGame.LG_Script.TextString[268];
+            TextCzynnosc_GO.GetComponent<UnityEngine.UI.Text>().text = loadGame.LG_Script.TextString[268];
         }
         else
         {
-            UnityEngine.UI.Text TextCzynnosc_GO_Text_;
-            TextCzynnosc_GO_Text_ = TextCzynnosc_GO.GetComponent<UnityEngine.UI.Text>();
-            TextCzynnosc_GO_Text_.text = loadGame.LG_Script.TextString[74];
+            TextCzynnosc_GO.GetComponent<UnityEngine.UI.Text>().text = loadGame.LG_Script.TextString[74];
         }
 
-        UnityEngine.UI.Text Text1_GO_Text_;
-        Text1_GO_Text_ = Text1_GO.GetComponent<UnityEngine.UI.Text>();
-        Text1_GO_Text_.text = loadGame.LG_Script.TextString[75];
+        Text1_GO.GetComponent<UnityEngine.UI.Text>().text = loadGame.LG_Script.TextString[75];
 
-        UnityEngine.UI.Text Text2_GO_Text_;
-        Text2_GO_Text_ = Text2_GO.GetComponent<UnityEngine.UI.Text>();
-        Text2_GO_Text_.text = loadGame.LG_Script.TextString[76];
+        Text2_GO.GetComponent<UnityEngine.UI.Text>().text = loadGame.LG_Script.TextString[76];
 
         idPole++;
         // The template object GO is configured first and then cloned, so its edits persist into
         // later calls.
-        GameObject Pole_GO = Instantiate<GameObject>(_GO);
+        GameObject Pole_GO = Instantiate(GO);
         Pole_GO.transform.parent = Powiadomienia.transform;
         Pole_GO.active = true;
         Pole_GO.transform.position = GO.transform.position;
         Pole_GO.transform.localScale = GO.transform.localScale;
-        Transform ObiektButton_GOds = Pole_GO.transform.Find("Button");
-        ObiektButton_GOds.gameObject.SetActive(true);
+        Transform Button_GO = Pole_GO.transform.Find("Button");
+        Button_GO.gameObject.SetActive(true);
         // The button is named after the message's index in Wiadomosci so a click can find the
         // matching entry.
-        ObiektButton_GOds.name = string.Empty + (centrumPowiadomien.Wiadomosci.Count - 1);
+        Button_GO.name = string.Empty + (centrumPowiadomien.Wiadomosci.Count - 1);
 
         Pole_GO.transform.position = GO.transform.position;
         // Each new row sits 87 units higher and the list container moves down 87, keeping the
@@ -363,7 +348,6 @@ public class CP_NewList : MonoBehaviour
         centrumPowiadomien.PoleList.Add(Pole_GO);
 
         text = string.Empty;
-        _listy = null;
     }
 
     /// <summary>
@@ -379,58 +363,42 @@ public class CP_NewList : MonoBehaviour
 
         centrumPowiadomien.Wiadomosci.Add(_listy);
 
-        GameObject _GO = GO;
-
-        Transform Avatar_GO = _GO.transform.Find("Avatar");
-        Transform TextCzynnosc_GO = _GO.transform.Find("TextCzynnosc");
-        Transform Text1_GO = _GO.transform.Find("Text1");
+        Transform Avatar_GO = GO.transform.Find("Avatar");
+        Transform TextCzynnosc_GO = GO.transform.Find("TextCzynnosc");
+        Transform Text1_GO = GO.transform.Find("Text1");
         Transform Text2_GO = Text1_GO.transform.Find("Text2");
-        Transform Button_GO = _GO.transform.Find("Button");
+        Transform Button_GO = GO.transform.Find("Button");
         // Hidden on the template itself, so message rows cloned later switch their button back on.
         Button_GO.gameObject.SetActive(false);
 
-        UnityEngine.UI.Image Avatar_GO_Image_;
-        Avatar_GO_Image_ = Avatar_GO.GetComponent<UnityEngine.UI.Image>();
-        Avatar_GO_Image_.sprite = Sprite.Create(_listy.Avatar,
+        Avatar_GO.GetComponent<UnityEngine.UI.Image>().sprite = Sprite.Create(_listy.Avatar,
             new Rect(0, 0, _listy.Avatar.width, _listy.Avatar.height), new Vector2(0, 0));
 
-        UnityEngine.UI.Image _GO_Image_;
-        _GO_Image_ = _GO.GetComponent<UnityEngine.UI.Image>();
-        _GO_Image_.color = new Color32(55, 55, 55, 255);
+        GO.GetComponent<UnityEngine.UI.Image>().color = new Color32(55, 55, 55, 255);
 
         if (_listy.Like)
         {
-            UnityEngine.UI.Text TextCzynnosc_GO_Text_;
-            TextCzynnosc_GO_Text_ = TextCzynnosc_GO.GetComponent<UnityEngine.UI.Text>();
-            TextCzynnosc_GO_Text_.text = loadGame.LG_Script.TextString[72];
+            TextCzynnosc_GO.GetComponent<UnityEngine.UI.Text>().text = loadGame.LG_Script.TextString[72];
 
-            UnityEngine.UI.Text Text1_GO_Text_;
-            Text1_GO_Text_ = Text1_GO.GetComponent<UnityEngine.UI.Text>();
-            Text1_GO_Text_.text = loadGame.LG_Script.TextString[66] + " " + _listy.Uzytkownik;
+            Text1_GO.GetComponent<UnityEngine.UI.Text>().text = loadGame.LG_Script.TextString[66] + " " +
+                _listy.Uzytkownik;
 
-            UnityEngine.UI.Text Text2_GO_Text_;
-            Text2_GO_Text_ = Text2_GO.GetComponent<UnityEngine.UI.Text>();
-            Text2_GO_Text_.text = loadGame.LG_Script.TextString[67] + _listy.suby + " " +
-                                  loadGame.LG_Script.TextString[69];
+            Text2_GO.GetComponent<UnityEngine.UI.Text>().text = loadGame.LG_Script.TextString[67] + _listy.suby +
+                " " + loadGame.LG_Script.TextString[69];
         }
         else
         {
-            UnityEngine.UI.Text TextCzynnosc_GO_Text_;
-            TextCzynnosc_GO_Text_ = TextCzynnosc_GO.GetComponent<UnityEngine.UI.Text>();
-            TextCzynnosc_GO_Text_.text = loadGame.LG_Script.TextString[73];
+            TextCzynnosc_GO.GetComponent<UnityEngine.UI.Text>().text = loadGame.LG_Script.TextString[73];
 
-            UnityEngine.UI.Text Text1_GO_Text_;
-            Text1_GO_Text_ = Text1_GO.GetComponent<UnityEngine.UI.Text>();
-            Text1_GO_Text_.text = loadGame.LG_Script.TextString[66] + " " + _listy.Uzytkownik;
+            Text1_GO.GetComponent<UnityEngine.UI.Text>().text = loadGame.LG_Script.TextString[66] + " " +
+                _listy.Uzytkownik;
 
-            UnityEngine.UI.Text Text2_GO_Text_;
-            Text2_GO_Text_ = Text2_GO.GetComponent<UnityEngine.UI.Text>();
-            Text2_GO_Text_.text = loadGame.LG_Script.TextString[68] + _listy.suby + " " +
-                                  loadGame.LG_Script.TextString[69];
+            Text2_GO.GetComponent<UnityEngine.UI.Text>().text = loadGame.LG_Script.TextString[68] + _listy.suby +
+                " " + loadGame.LG_Script.TextString[69];
         }
 
         idPole++;
-        GameObject Pole_GO = Instantiate<GameObject>(_GO);
+        GameObject Pole_GO = Instantiate(GO);
         Pole_GO.transform.parent = Powiadomienia.transform;
         Pole_GO.active = true;
         Pole_GO.transform.position = GO.transform.position;
@@ -443,6 +411,5 @@ public class CP_NewList : MonoBehaviour
 
         centrumPowiadomien.PoleList.Add(Pole_GO);
 
-        _listy = null;
     }
 }
