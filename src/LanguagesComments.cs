@@ -39,7 +39,7 @@ public class LanguagesComments : MonoBehaviour
 					this.IDLoad[0]
 				});
 				// Every matching line needs a character after the ID, or text[1] throws.
-				if (string.Empty + text[1] == "2")
+				if (text[1] == '2')
 				{
 					this.TextString.Add("2" + item);
 				}

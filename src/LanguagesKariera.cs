@@ -42,25 +42,25 @@ public class LanguagesKariera : MonoBehaviour
 			}
 		}
 		this.file.Close();
-		int num = 0;
-		int num2 = 0;
+		int index = 0;
+		int linesOnPage = 0;
 		// Lines are grouped into pages of five, each line ending in "\n". For example, 12 lines
 		// give pages of 5, 5 and 2. The first page starts with whatever StaticText already holds.
-		while (num < this.TextString.Count)
+		while (index < this.TextString.Count)
 		{
-			if (num2 < 5)
+			if (linesOnPage < 5)
 			{
-				this.StaticText = this.StaticText + this.TextString[num] + "\n";
+				this.StaticText = this.StaticText + this.TextString[index] + "\n";
 			}
 			else
 			{
 				this.TextKariera.Add(string.Empty + this.StaticText);
 				this.StaticText = string.Empty;
-				this.StaticText = this.StaticText + this.TextString[num] + "\n";
-				num2 = 0;
+				this.StaticText = this.StaticText + this.TextString[index] + "\n";
+				linesOnPage = 0;
 			}
-			num++;
-			num2++;
+			index++;
+			linesOnPage++;
 		}
 		// The last page is added even when empty, so zero lines still give one page.
 		this.TextKariera.Add(string.Empty + this.StaticText);
