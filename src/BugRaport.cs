@@ -74,9 +74,8 @@ public class BugRaport : MonoBehaviour
             GUI_RS.Add(GUI_R[index]);
         for (int index = 0; index < GUI_S.Count; ++index)
         {
-            Vector2 vector2 = new Vector2(GUI_SA[index].x * PlayerPrefs.GetFloat("Screen.w") / 854f,
+            GUI_S[index].contentOffset = new Vector2(GUI_SA[index].x * PlayerPrefs.GetFloat("Screen.w") / 854f,
                 GUI_SA[index].y * PlayerPrefs.GetFloat("Screen.h") / 480f);
-            GUI_S[index].contentOffset = vector2;
         }
     }
 

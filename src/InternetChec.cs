@@ -90,21 +90,19 @@ public class InternetChec : MonoBehaviour
 	/// </summary>
 	public static bool CheckForInternetConnection()
 	{
-		bool result;
 		try
 		{
 			using (WebClient client = new WebClient())
 			{
 				using (client.OpenRead("http://www.google.com"))
 				{
-					result = true;
+					return true;
 				}
 			}
 		}
 		catch
 		{
-			result = false;
+			return false;
 		}
-		return result;
 	}
 }

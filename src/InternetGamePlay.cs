@@ -77,21 +77,19 @@ public class InternetGamePlay : MonoBehaviour
 
 	public static bool CheckForInternetConnection()
 	{
-		bool result;
 		try
 		{
 			using (WebClient client = new WebClient())
 			{
 				using (client.OpenRead("http://www.google.com"))
 				{
-					result = true;
+					return true;
 				}
 			}
 		}
 		catch
 		{
-			result = false;
+			return false;
 		}
-		return result;
 	}
 }
