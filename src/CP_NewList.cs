@@ -410,6 +410,5 @@ public class CP_NewList : MonoBehaviour
             Powiadomienia.localPosition.z);
 
         centrumPowiadomien.PoleList.Add(Pole_GO);
-
     }
 }
